@@ -1,0 +1,7 @@
+namespace simpleBlog.Admin
+{
+    public partial class WebForm13
+    {
+        protected global::System.Web.UI.WebControls.ChangePassword ChangePassword1;
+    }
+}

@@ -1,0 +1,9 @@
+namespace simpleBlog.Admin
+{
+    public partial class WebForm11
+    {
+        protected global::System.Web.UI.WebControls.CreateUserWizard CreateUserWizard1;
+        protected global::System.Web.UI.WebControls.CreateUserWizardStep CreateUserWizardStep1;
+        protected global::System.Web.UI.WebControls.CompleteWizardStep CompleteWizardStep1;
+    }
+}
