@@ -84,6 +84,9 @@ namespace simpleBlog.com.msn.search.soap {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.1433")]
     public delegate void SearchCompletedEventHandler(object sender, SearchCompletedEventArgs e);
+    
+    public partial class SearchCompletedEventArgs : System.EventArgs {
+    }
 
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.1433")]
