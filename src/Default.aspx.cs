@@ -128,18 +128,15 @@ namespace simpleBlog
                     command = "SELECT posts.*,categories.title AS kategoria,(SELECT COUNT(*) FROM comments WHERE id_post = posts.id) as com_num FROM posts INNER JOIN categories ON categories.id = posts.id_category WHERE active=1 AND posts.id NOT IN (SELECT TOP " + entriesPerPage + " posts.id FROM posts WHERE active=1 AND " + category_condition + tag_condition + "ORDER BY inserted DESC) AND " + category_condition + tag_condition + " ORDER BY inserted DESC, id DESC";
                 }
 
-                // Only unfiltered listings get a link to newer posts; the first page always gets a
-                // link to older posts.
+                // Later pages get a link to newer posts; the first page always gets a link to older
+                // posts.
                 if (currentPage > 0)
                 {
-                    if (tag_condition == "" && category_condition == " 1=1")
-                    {
                         newerLink.Visible = true;
                         // From page 1 this links back to page 0; suffix and tag are appended to
                         // keep the same filter.
                         newerLink.NavigateUrl = "Default.aspx?page=" + (currentPage - 1) + suffix;
                         if (tag != "") newerLink.NavigateUrl = newerLink.NavigateUrl + "&tag=" + tag;
-                    }
                 }
                 else
                 {
@@ -180,6 +177,7 @@ namespace simpleBlog
             noItems.Visible = false;
 
             string id = row["id"].ToString();
+            Engine.getTags4post(ref MyConnection, id, ref tagPlaceHolder, ref tagLabel);
             // Suppresses the browser's default click handling on the rating control.
             R1.Attributes.Add("onclick", "return false;");
             R1.Attributes.Add("id", "4");

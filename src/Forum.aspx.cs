@@ -77,7 +77,8 @@ namespace simpleBlog
 
             SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings["blogCS"].ConnectionString);
             connection.Open();
-            SqlCommand command = new SqlCommand("INSERT INTO [forum_post] ([name], [email], [text]) VALUES (@name, @email, @text)", connection);
+            SqlCommand command = new SqlCommand("INSERT INTO [forum_post] ([id_topic], [name], [email], [text]) VALUES (@id_topic, @name, @email, @text)", connection);
+            command.Parameters.Add(new SqlParameter("@id_topic", id));
             // Add Parameters to command 
             SqlParameter param1 = new SqlParameter();
             param1.ParameterName = "@name";
@@ -109,7 +110,7 @@ namespace simpleBlog
             string[] inserted = dataRowView["inserted"].ToString().Split(' ');
             int mon = int.Parse(inserted[1].Replace('.', ' '));
             string[] time = inserted[3].Split(':');
-            insertedLabel.Text = inserted[0] + " " + Engine.months_full[mon] + " " + inserted[2] + " o " + time[0]+":"+time[1];
+            insertedLabel.Text = inserted[0] + " " + Engine.months_full[mon - 1] + " " + inserted[2] + " o " + time[0]+":"+time[1];
 
             if ((mUser != null) && (mUser.UserName == "Admin" || mUser.UserName == "admin"))
             {

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="listImages.aspx.cs" Inherits="simpleBlog.Admin.listImages" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="false" CodeBehind="getImage.aspx.cs" Inherits="simpleBlog.getImage" %>

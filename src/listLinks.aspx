@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="listLinks.aspx.cs" Inherits="simpleBlog.listLinks" %>
