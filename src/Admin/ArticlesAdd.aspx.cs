@@ -23,8 +23,8 @@ namespace simpleBlog.Admin
         /// patterns and replacements are matched by index and must stay the same length; a space
         /// becomes '-'.
         /// </summary>
-        private char[] patterns = {	' ', 'ľ', 'š', 'č', 'ť', 'ž', 'ý', 'á', 'í', 'é', 'ó', 'ú', 'ĺ', 'ŕ', 'ř', 'ô', 'ě', 'ä' };
-        private char[] replacements = { '-', 'l', 's', 'c', 't', 'z', 'y', 'a', 'i', 'e', 'o', 'u', 'l', 'r', 'r', 'o', 'e', 'a' };
+        private char[] patterns = {	' ', 'ľ', 'š', 'č', 'ť', 'ž', 'ý', 'á', 'í', 'é', 'ó', 'ú', 'ĺ', 'ŕ', 'ř', 'ô', 'ě', 'ä', 'ň', 'ď' };
+        private char[] replacements = { '-', 'l', 's', 'c', 't', 'z', 'y', 'a', 'i', 'e', 'o', 'u', 'l', 'r', 'r', 'o', 'e', 'a', 'n', 'd' };
         /// <summary>
         /// Whitelist of characters kept in an alias; anything not listed, such as 'q' or
         /// punctuation, is dropped.
@@ -73,7 +73,7 @@ namespace simpleBlog.Admin
             // if this is "EDIT" mode formView than FILL the TEXTBOXES and other things
             if (System.Convert.ToInt32(Request.QueryString["id"]) > 0)
             {
-                FormView1.DefaultMode = FormViewMode.Edit;
+                if (!IsPostBack) FormView1.DefaultMode = FormViewMode.Edit;
                 this.Page.Title = Label1.Text = Resources.Default.EditPost;
 
                 SqlDataSource1.SelectCommand = "SELECT * FROM [posts] WHERE id=" + System.Convert.ToInt32(Request.QueryString["id"]);
