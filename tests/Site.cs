@@ -12,11 +12,12 @@ namespace SiteTests
         public static readonly string Root = FindRoot();
         public static readonly string MailFolder = "/tmp/simpleBlog-mail";
         readonly Process process;
+        readonly string database = Path.Combine(Path.GetTempPath(), "simpleBlog-test-" + Guid.NewGuid() + ".db");
 
         public Site()
         {
             var start = new ProcessStartInfo("bash", "start.sh") { WorkingDirectory = Root };
-            start.Environment["DB"] = Path.Combine(Path.GetTempPath(), "simpleBlog-test-" + Guid.NewGuid() + ".db");
+            start.Environment["DB"] = database;
             process = Process.Start(start);
             var client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
             for (var waited = Stopwatch.StartNew(); ; Thread.Sleep(1000))
@@ -36,6 +37,8 @@ namespace SiteTests
         {
             Process.Start("kill", "-TERM " + process.Id).WaitForExit();
             process.WaitForExit(30000);
+            foreach (var file in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(database) + "*"))
+                File.Delete(file);
         }
 
         static string FindRoot()
@@ -100,7 +103,8 @@ namespace SiteTests
 
         public string Value(string end)
         {
-            return WebUtility.HtmlDecode(Regex.Match(Html, "name=\"[^\"]*\\$" + Regex.Escape(end) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+            var input = Regex.Match(Html, "<input [^>]*name=\"[^\"]*\\$" + Regex.Escape(end) + "\"[^>]*>").Value;
+            return WebUtility.HtmlDecode(Regex.Match(input, " value=\"([^\"]*)\"").Groups[1].Value);
         }
 
         Dictionary<string, string> Form(string eventTarget, string eventArgument, (string name, string value)[] fields)

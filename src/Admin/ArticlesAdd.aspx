@@ -1,4 +1,4 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/template.Master" AutoEventWireup="true" CodeBehind="ArticlesAdd.aspx.cs" Inherits="simpleBlog.Admin.WebForm5" %>
+<%@ Page Title="" Language="C#" MasterPageFile="~/template.Master" AutoEventWireup="true" CodeBehind="ArticlesAdd.aspx.cs" Inherits="simpleBlog.Admin.WebForm5" ValidateRequest="false" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <cc1:ToolkitScriptManager ID="ScriptManager1" runat="server" />
     <h2><asp:Label ID="Label1" runat="server" Text="<%$ Resources:Default, AddPost %>" /></h2>

@@ -1,4 +1,4 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/template.Master" AutoEventWireup="true" CodeBehind="WebForm10.aspx.cs" Inherits="simpleBlog.Admin.WebForm10" %>
+<%@ Page Title="" Language="C#" MasterPageFile="~/template.Master" AutoEventWireup="true" CodeBehind="WebForm10.aspx.cs" Inherits="simpleBlog.Admin.WebForm10" ValidateRequest="false" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2><asp:Label ID="Label1" runat="server" Text="<%$ Resources:Default, AddPage %>" /></h2>
     <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:blogCS %>"
