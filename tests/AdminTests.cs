@@ -198,6 +198,7 @@ namespace SiteTests
             Assert.InRange(Width("getImage.aspx?ID=" + id + "&ThumbNail=1"), 1, 150);
             Assert.Contains("getImage.aspx?ID=" + id + "&amp;ThumbNail=1", browser.Get("Admin/Galery.aspx"));
             Assert.Contains("getImage.aspx?ID=" + id + "\">cerveny-pas.bmp<", browser.Html);
+            Assert.Contains("[\"cerveny-pas.bmp\", \"/getImage.aspx?ID=" + id + "\"]", browser.Get("Admin/listImages.aspx"));
         }
 
         [Fact]
