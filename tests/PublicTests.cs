@@ -152,6 +152,20 @@ namespace SiteTests
         }
 
         [Fact]
+        public void OnlyAdminDeletesForumPosts()
+        {
+            var admin = new Browser();
+            admin.Login("Admin", "admin123");
+            var link = Regex.Match(admin.Get("Forum.aspx?id=2"), "href=\"(/Forum.aspx\\?delcom=(\\d+))\"");
+            Assert.True(link.Success);
+            Assert.DoesNotContain("delcom=", browser.Get("Forum.aspx?id=2"));
+            browser.Get(link.Groups[1].Value);
+            Assert.Contains(link.Groups[1].Value, admin.Get("Forum.aspx?id=2"));
+            admin.Get(link.Groups[1].Value);
+            Assert.DoesNotContain(link.Groups[1].Value + "\"", admin.Get("Forum.aspx?id=2"));
+        }
+
+        [Fact]
         public void ContactFormMailsOnlyWithTheRightSum()
         {
             Directory.CreateDirectory(Site.MailFolder);
