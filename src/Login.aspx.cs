@@ -19,7 +19,7 @@ namespace simpleBlog
 
             TextBox password = Login1.FindControl("Password") as TextBox;
             password.Attributes.Add("onclick", "javascript:this.value='';");
-            password.Attributes.Add("onkeydown", "if(event.which || event.keyCode){if ((event.which == 13) || (event.keyCode == 13)) {__doPostBack('ctl00$Login1$LinkButton1','');return false;}} else {return true}; ");
+            password.Attributes.Add("onkeydown", "if(event.which || event.keyCode){if ((event.which == 13) || (event.keyCode == 13)) {__doPostBack('" + Login1.FindControl("LinkButton1").UniqueID + "','');return false;}} else {return true}; ");
 
             this.Page.Title = Resources.Default.AdminLogin + " | " + Resources.Default.Title;
         }

@@ -39,7 +39,7 @@ namespace simpleBlog
                 if (Request.QueryString["ThumbNail"] == "1")
                 {
 
-                    System.IO.MemoryStream memBLOB = new System.IO.MemoryStream(img, 0, img.Length);
+                    System.IO.MemoryStream memBLOB = new System.IO.MemoryStream();
                     Stream BLOBStream;
                     BLOBStream = new System.IO.MemoryStream(img);
 

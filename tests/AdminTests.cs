@@ -91,8 +91,11 @@ namespace SiteTests
         }
 
         [Fact]
-        public void TagIsRenamed()
+        public void TagIsAddedAndRenamed()
         {
+            browser.Get("Admin/Tags.aspx");
+            browser.Post("", "", ("titleTextBox", "šport"), ("InsertButton", "x"));
+            Assert.Contains("<td>šport</td>", Text(browser.Html));
             void Rename(string from, string to)
             {
                 var edit = Regex.Match(Text(browser.Get("Admin/Tags.aspx")), "<td>" + from + "</td>.*?'Edit\\$(\\d+)'", RegexOptions.Singleline).Groups[1].Value;
@@ -186,16 +189,19 @@ namespace SiteTests
             var id = Regex.Match(browser.Html, "getImage\\.aspx\\?ID=(\\d+)\">cerveny-pas\\.bmp<").Groups[1].Value;
             Assert.NotEqual("", id);
 
-            int Width(string path)
+            (int width, int length) Jpeg(string path)
             {
                 var jpeg = new HttpClient().GetByteArrayAsync(Site.Url + path).Result;
                 Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpeg[..2]);
                 for (int at = 2; ; at += 2 + jpeg[at + 2] * 256 + jpeg[at + 3])
                     if (jpeg[at + 1] == 0xC0)
-                        return jpeg[at + 7] * 256 + jpeg[at + 8];
+                        return (jpeg[at + 7] * 256 + jpeg[at + 8], jpeg.Length);
             }
-            Assert.Equal(200, Width("getImage.aspx?ID=" + id));
-            Assert.InRange(Width("getImage.aspx?ID=" + id + "&ThumbNail=1"), 1, 150);
+            var stored = Jpeg("getImage.aspx?ID=" + id);
+            Assert.Equal(200, stored.width);
+            var thumbnail = Jpeg("getImage.aspx?ID=" + id + "&ThumbNail=1");
+            Assert.Equal(150, thumbnail.width);
+            Assert.InRange(thumbnail.length, 1, stored.length - 1);
             Assert.Contains("getImage.aspx?ID=" + id + "&amp;ThumbNail=1", browser.Get("Admin/Galery.aspx"));
             Assert.Contains("getImage.aspx?ID=" + id + "\">cerveny-pas.bmp<", browser.Html);
             Assert.Contains("[\"cerveny-pas.bmp\", \"/getImage.aspx?ID=" + id + "\"]", browser.Get("Admin/listImages.aspx"));

@@ -24,6 +24,7 @@ namespace SiteTests
         public void ListingShowsTheNewestActivePostsWithTheirDetails()
         {
             var html = browser.Get("Default.aspx");
+            Assert.Equal("utf-8", new HttpClient().GetAsync(Site.Url + "Default.aspx").Result.Content.Headers.ContentType.CharSet);
             Assert.Equal(5, Matches(html, "<h2><a href=\"article/([^\"]+)\\.aspx\"").Length);
             Assert.Contains("<a href=\"article/aktualizacie-ovladacov.aspx\">Aktualizácie ovládačov</a>", html);
             Assert.DoesNotContain("rozpracovany-clanok", html);
@@ -203,7 +204,10 @@ namespace SiteTests
             browser.Login("Admin", "zle-heslo");
             Assert.Contains("Login1", browser.Html);
             Assert.DoesNotContain("Admin/User.aspx", browser.Html);
-            browser.Login("Admin", "admin123");
+            // Enter in the password box posts back as its script names
+            browser.Get("Login.aspx");
+            var enter = Regex.Match(browser.Html, "onkeydown=\"[^\"]*__doPostBack\\(&#39;([^&]*)&#39;").Groups[1].Value;
+            browser.Post(enter, "", ("UserName", "Admin"), ("Password", "admin123"));
             Assert.Contains("Admin/User.aspx", browser.Get("Default.aspx"));
         }
     }
