@@ -34,7 +34,7 @@ VALUES (N'co-prinesie-rok-2026', N'Čo prinesie rok 2026', N'Výhľad na nový r
 INSERT INTO posts (alias, title, subtitle, text, inserted, active, id_category, id_author, hits, hardcore, lifestyle)
 VALUES (N'zalohovanie-bez-starosti', N'Zálohovanie bez starostí', N'Zálohy, ktoré sa robia samy.', N'<p>Nastavte si História súborov a pravidelnú zálohu na externý disk.</p>', '2026-03-04 19:05:00', 1, 2, N'Peter', 88, 1, 0)
 INSERT INTO posts (alias, title, subtitle, text, inserted, active, id_category, id_author, hits, hardcore, lifestyle)
-VALUES (N'pracovny-stol-a-pohodlie', N'Pracovný stôl a pohodlie', N'Monitor, stolička a svetlo.', N'<p>Dobre nastavené pracovné miesto šetrí chrbát aj oči.</p>', '2026-04-30 12:36:00', 1, 4, N'Admin', 27, 0, 1)
+VALUES (N'pracovny-stol-a-pohodlie', N'Pracovný stôl & pohodlie', N'Monitor, stolička a svetlo.', N'<p>Dobre nastavené pracovné miesto šetrí chrbát aj oči.</p>', '2026-04-30 12:36:00', 1, 4, N'Admin', 27, 0, 1)
 INSERT INTO posts (alias, title, subtitle, text, inserted, active, id_category, id_author, hits, hardcore, lifestyle)
 VALUES (N'aktualizacie-ovladacov', N'Aktualizácie ovládačov', N'Kedy áno a kedy radšej nie.', N'<p>Ovládače grafickej karty aktualizujte, ostatné len pri problémoch.</p>', '2026-06-02 21:10:00', 1, 2, N'Peter', 19, 1, 0)
 INSERT INTO posts (alias, title, subtitle, text, inserted, active, id_category, id_author, hits, hardcore, lifestyle)

@@ -27,28 +27,37 @@ namespace simpleBlog
 
         private void del_comment(string id)
         {
+            MembershipUser user = Membership.GetUser();
             SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["blogCS"].ConnectionString);
 
             con.Open();
 
-            SqlCommand comm = new SqlCommand("DELETE FROM [comments] WHERE [id] = @id", con);
+            // only the admin or the comment's author, as the delete link is shown
+            SqlCommand comm = new SqlCommand("DELETE FROM [comments] WHERE [id] = @id AND (@admin = 1 OR LOWER([name]) = LOWER(@name))", con);
 
             SqlParameter p1 = new SqlParameter();
             p1.ParameterName = "@id";
             p1.Value = id;
             comm.Parameters.Add(p1);
-            comm.ExecuteNonQuery();
+            comm.Parameters.AddWithValue("@admin", (user.UserName == "Admin" || user.UserName == "admin") ? 1 : 0);
+            comm.Parameters.AddWithValue("@name", user.UserName);
+            try
+            {
+                comm.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
 
-            con.Close();
-
-            Response.Redirect(Request.UrlReferrer.ToString());
+            Response.Redirect(Request.UrlReferrer == null ? "~/Default.aspx" : Request.UrlReferrer.ToString());
 
         }
 
         protected void Page_Load(object sender, EventArgs e)
         {
             Rating1.Attributes.Add("onclick", "return false;");
-            if (Request.QueryString["delcom"] != null)
+            if (Request.QueryString["delcom"] != null && Membership.GetUser() != null && Request.QueryString["key"] == Session.SessionID)
             {
                 del_comment(Request.QueryString["delcom"].ToString());
             }
@@ -95,7 +104,7 @@ namespace simpleBlog
                         id = q["id"].ToString();
                         authorLink.Text = q["id_author"].ToString();
                     }
-                    authorLink.NavigateUrl = "~/Default.aspx?author=" + authorLink.Text.Replace('á', 'a').Replace('Ž', 'Z').Replace('č', 'c').Replace('í', 'i');
+                    authorLink.NavigateUrl = "~/Default.aspx?author=" + HttpUtility.UrlEncode(authorLink.Text.Replace('á', 'a').Replace('Ž', 'Z').Replace('č', 'c').Replace('í', 'i'));
                     dateLabel.Text = t.ToString();
 
                     Parameter p = new Parameter();
@@ -183,7 +192,7 @@ namespace simpleBlog
                     nameTextBox.Text = user.UserName;
                     nameTextBox.ReadOnly = true;
                     emailTextBox.Text = user.Email;
-                    nameTextBox.ReadOnly = true;
+                    emailTextBox.ReadOnly = true;
 
                     if (user.UserName != "Admin" && user.UserName != "admin")
                     {
@@ -227,7 +236,7 @@ namespace simpleBlog
 
         protected void InsertButton_Click(object sender, EventArgs e)
         {
-            if (captcha.Text != Session["sum"].ToString())
+            if (Session["sum"] == null || captcha.Text != Session["sum"].ToString())
                 return;
 
             SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["blogCS"].ConnectionString);
@@ -262,9 +271,14 @@ namespace simpleBlog
             p5.Value = Request.UserHostAddress;
             comm.Parameters.Add(p5);
 
-            comm.ExecuteNonQuery();
-
-            con.Close();
+            try
+            {
+                comm.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
 
             Response.Redirect(Request.Url.ToString());
 
@@ -286,7 +300,7 @@ namespace simpleBlog
                 return;
 
 
-            hl.NavigateUrl = "~/Article.aspx?delcom=" + drv["id"].ToString();
+            hl.NavigateUrl = "~/Article.aspx?delcom=" + drv["id"].ToString() + "&key=" + Session.SessionID;
 
             MembershipUser user = Membership.GetUser();
 

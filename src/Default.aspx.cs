@@ -15,8 +15,8 @@ namespace simpleBlog
     public partial class WebForm1 : System.Web.UI.Page
     {
         /// <summary>
-        /// Page-wide connection opened in Page_Load and reused by every DataList1_ItemDataBound
-        /// call for the per-post rating query.
+        /// Page-wide connection opened in Page_Load, reused by every DataList1_ItemDataBound
+        /// call for the per-post rating query and closed in Page_Unload.
         /// </summary>
         SqlConnection MyConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["blogCS"].ConnectionString);
         /// <summary>
@@ -110,10 +110,10 @@ namespace simpleBlog
             else
             {
                 int currentPage = 0;
-                // A missing page parameter is null, not empty, so Convert.ToInt32(null) yields 0
-                // and the first page is shown.
+                // A missing or non-numeric page parameter leaves currentPage at 0 and the first
+                // page is shown.
                 if (Request.QueryString["page"] != "")
-                    currentPage = Convert.ToInt32(Request.QueryString["page"]);
+                    int.TryParse(Request.QueryString["page"], out currentPage);
 
                 int entriesPerPage = Convert.ToInt32(ConfigurationSettings.AppSettings["maxEntriesPerPage"]);
 
@@ -169,9 +169,9 @@ namespace simpleBlog
             Rating R1 = e.Item.FindControl("Rating1") as Rating;
 
             DataRowView row = e.Item.DataItem as DataRowView;
-            // Only these four accented letters are mapped in the author link; other characters
-            // pass through unchanged.
-            authorLink.NavigateUrl = "~/Default.aspx?author=" + row["id_author"].ToString().Replace('á', 'a').Replace('Ž', 'Z').Replace('č', 'c').Replace('í', 'i');
+            // Only these four accented letters are mapped in the author link; the name is then
+            // URL-encoded.
+            authorLink.NavigateUrl = "~/Default.aspx?author=" + HttpUtility.UrlEncode(row["id_author"].ToString().Replace('á', 'a').Replace('Ž', 'Z').Replace('č', 'c').Replace('í', 'i'));
 
             // Any bound item means there are posts, so the empty-list placeholder is hidden.
             noItems.Visible = false;
@@ -256,6 +256,11 @@ namespace simpleBlog
             Response.Cookies["vote_" + id_post].Expires = DateTime.Now.AddDays(60);
 
             connection.Close();
+        }
+
+        protected void Page_Unload(object sender, EventArgs e)
+        {
+            MyConnection.Close();
         }
     }
 }

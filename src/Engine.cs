@@ -107,7 +107,11 @@ namespace simpleBlog
             String cal="<ul class=\"arrows\">";
             int id = 0;
             int mc = 0;
-            foreach (String key in tree.Keys)
+            // roky od najnovsieho
+            ArrayList years = new ArrayList(tree.Keys);
+            years.Sort();
+            years.Reverse();
+            foreach (String key in years)
             {
                     cal += "<li><img onclick=\"toggleUL(this,'ul" + id + "')\" src=\"/gfx/arrow_r.gif\" alt=\"Otvoriť\" />" + key + "\r\n";
                     cal += "<ul style=\"display:none;\" id=\"ul" + id + "\" class=\"padded\">";
@@ -229,12 +233,9 @@ namespace simpleBlog
 
         public static string parseText(string inputString)
         {
-            // prva transformacia zrob aspon to ze parse #url uplne vymaze
-            string re1 = inputString.Replace('[', '#');
-            re1 = re1.Replace(']', '%');
-
-            re1 = Regex.Replace(re1, "#url=([^%])*%", string.Empty);
-            re1 = Regex.Replace(re1, "#/url%", string.Empty);
+            // url znacky uplne vymaze
+            string re1 = Regex.Replace(inputString, "\\[url=([^\\]])*\\]", string.Empty);
+            re1 = Regex.Replace(re1, "\\[/url\\]", string.Empty);
             return re1;
         }
         /// <summary>
@@ -244,13 +245,11 @@ namespace simpleBlog
         /// <returns></returns>
         public static string parseComment(string inputString)
         {
-            string re1 = HttpUtility.HtmlEncode(inputString).Replace('[', '#');
-            re1 = re1.Replace(']', '%');
+            string re1 = HttpUtility.HtmlEncode(inputString);
 
-            re1 = Regex.Replace(re1, "#url=(?!https?://|/[^/\\\\])", "#url=http://", RegexOptions.IgnoreCase);
-            re1 = Regex.Replace(re1, "#url=", "<a target=\"_blank\" href=\"");
-            re1 = Regex.Replace(re1, "#/url%", "</a>");
-            re1 = Regex.Replace(re1, "%", "\">");
+            re1 = Regex.Replace(re1, "\\[url=(?!https?://|/[^/\\\\])", "[url=http://", RegexOptions.IgnoreCase);
+            re1 = Regex.Replace(re1, "\\[url=([^\\]]*)\\]", "<a target=\"_blank\" href=\"$1\">");
+            re1 = Regex.Replace(re1, "\\[/url\\]", "</a>");
 
             return re1;
         }
@@ -422,9 +421,9 @@ namespace simpleBlog
         public static string shortenText(string text, int length)
         {
 
-            //ak je dlzka vacsia ako dlzka textu, skrati sa na dlzku textu - 1
+            //ak je dlzka vacsia ako dlzka textu, skrati sa na dlzku textu
 
-            if (length > text.Length) length = text.Length - 1;
+            if (length > text.Length) length = text.Length;
 
             int ind = text.IndexOf(" ", length);
 
@@ -459,10 +458,13 @@ namespace simpleBlog
                 {
                     result = true;
                 }
+                response.Close();
             }
             catch (Exception e)
             {
                 // 500 or 404 are all in the catch
+                WebException we = e as WebException;
+                if (we != null && we.Response != null) we.Response.Close();
             }
 
             return result;

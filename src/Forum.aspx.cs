@@ -27,7 +27,7 @@ namespace simpleBlog
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (Request.QueryString["delcom"] != null && mUser != null && (mUser.UserName == "Admin" || mUser.UserName == "admin")) // odstraneni prispevku
+            if (Request.QueryString["delcom"] != null && mUser != null && (mUser.UserName == "Admin" || mUser.UserName == "admin") && Request.QueryString["key"] == Session.SessionID) // odstraneni prispevku
             {
                 del_comment(Request.QueryString["delcom"].ToString());
             }
@@ -46,8 +46,16 @@ namespace simpleBlog
                     SqlCommand SelectCommand = new SqlCommand("SELECT title FROM topic WHERE id = @id", connection);
                     // Add Parameters to SelectCommand                    
                     SelectCommand.Parameters.Add(new SqlParameter("@id", id));
-                    topicLabel.Text = SelectCommand.ExecuteScalar().ToString();
-                    connection.Close();
+                    try
+                    {
+                        topicLabel.Text = Convert.ToString(SelectCommand.ExecuteScalar());
+                    }
+                    finally
+                    {
+                        connection.Close();
+                    }
+                    if (topicLabel.Text == "")
+                        Response.Redirect("~/Topic.aspx");
 
                     // generovanie % pre captchu
                     if (!IsPostBack)
@@ -73,7 +81,7 @@ namespace simpleBlog
 
         protected void InsertButton_Click(object sender, EventArgs e)
         {
-            if (captcha.Text != Session["sum"].ToString()) return;
+            if (Session["sum"] == null || captcha.Text != Session["sum"].ToString()) return;
 
             SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings["blogCS"].ConnectionString);
             connection.Open();
@@ -95,8 +103,14 @@ namespace simpleBlog
             param3.Value = Engine.StripHTML(textTextBox.Text);            
             command.Parameters.Add(param3);
 
-            command.ExecuteNonQuery();
-            connection.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
             Response.Redirect(Request.Url.ToString());  // reload strany, inak sa formular posle 2x
         }
 
@@ -115,7 +129,7 @@ namespace simpleBlog
             if ((mUser != null) && (mUser.UserName == "Admin" || mUser.UserName == "admin"))
             {
                 link.Visible = true;
-                link.NavigateUrl = "/Forum.aspx?delcom=" + dataRowView["id"].ToString();
+                link.NavigateUrl = "/Forum.aspx?delcom=" + dataRowView["id"].ToString() + "&key=" + Session.SessionID;
             }
         }
         // odstranenie prispevku 
@@ -130,10 +144,15 @@ namespace simpleBlog
             param.ParameterName = "@id";
             param.Value = id;
             DeleteCommand.Parameters.Add(param);
-            DeleteCommand.ExecuteNonQuery();
-
-            connection.Close();
-            Response.Redirect(Request.UrlReferrer.ToString());
+            try
+            {
+                DeleteCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
+            Response.Redirect(Request.UrlReferrer == null ? "~/Topic.aspx" : Request.UrlReferrer.ToString());
         }
     }
 }

@@ -15,6 +15,7 @@ namespace simpleBlog
 
         protected void Page_Load(object sender, EventArgs e)
         {
+                Title = Resources.Default.AddCategory + " | " + Resources.Default.Title;
                 if (Convert.ToInt32(Request.QueryString["id"]) > 0)
                 {
 
@@ -22,8 +23,6 @@ namespace simpleBlog
                     this.Page.Title = Label1.Text = Resources.Default.EditCategory;
                     SqlDataSource5.SelectCommand = "SELECT * FROM link_categories WHERE id=" + Convert.ToInt32(Request.QueryString["id"]);
                 }
-
-                Title = Resources.Default.AddCategory + " | " + Resources.Default.Title;
         }
 
         protected void redirect(object sender, EventArgs e)

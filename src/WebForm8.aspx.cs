@@ -33,7 +33,9 @@ namespace simpleBlog
 
         protected void InsertButton_Click(object sender, ImageClickEventArgs e)
         {
-            if (captcha.Text != Session["sum"].ToString())
+            if (!Page.IsValid)
+                return;
+            if (Session["sum"] == null || captcha.Text != Session["sum"].ToString())
             {
                 Label1.Text = Resources.Default.BadSpam;
             }
@@ -42,7 +44,15 @@ namespace simpleBlog
                 MailMessage mail;
 
                 MailMessage msg = new MailMessage();
-                msg.From = new MailAddress(emailTextBox.Text);
+                try
+                {
+                    msg.From = new MailAddress(emailTextBox.Text);
+                }
+                catch (FormatException)
+                {
+                    Label1.Text = Resources.Default.BadFormat;
+                    return;
+                }
 
                 mail = msg;
                 mail.To.Add(new MailAddress(ConfigurationSettings.AppSettings["email"]));
@@ -55,6 +65,8 @@ namespace simpleBlog
 
                 SmtpClient client = new SmtpClient();
                 client.Send(mail);
+                client.Dispose();
+                mail.Dispose();
 
                 Label1.Text = "E-mail úspešne odoslaný. Ďakujeme.";
 

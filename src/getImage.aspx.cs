@@ -61,6 +61,8 @@ namespace simpleBlog
                     System.Drawing.Image myThumb = bitmap.GetThumbnailImage(iWidth, iHeight, null, System.IntPtr.Zero);
 
                     myThumb.Save(memBLOB, ImageFormat.Jpeg);
+                    myThumb.Dispose();
+                    bitmap.Dispose();
 
                     byte[] bt = new byte[memBLOB.Length];
                     memBLOB.Position = 0;
@@ -76,6 +78,11 @@ namespace simpleBlog
             }
             catch (Exception e1)
             {
+                Response.StatusCode = 404;
+            }
+            finally
+            {
+                MyReader.Close();
             }
         }
 

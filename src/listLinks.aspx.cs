@@ -26,7 +26,7 @@ namespace simpleBlog
             string list = "";
             while (reader.Read())
             {
-                list += "[\"" + reader["title"].ToString() + "\", \"/Article.aspx?id=" + reader["id"].ToString() + "\"],";
+                list += "[\"" + HttpUtility.JavaScriptStringEncode(reader["title"].ToString()) + "\", \"/Article.aspx?id=" + reader["id"].ToString() + "\"],";
             }
             char[] t = { ',' }; // oddelovac ','
 

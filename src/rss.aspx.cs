@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Security;
 using System.Text.RegularExpressions;
 
 namespace simpleBlog
@@ -13,7 +14,7 @@ namespace simpleBlog
             Response.Clear();
 
             // URL pre hosting
-            string domain_url = Request.Url.ToString();
+            string domain_url = SecurityElement.Escape(Request.Url.GetLeftPart(UriPartial.Path));
             // odstrihne konec
             domain_url = Regex.Replace(domain_url, @"/rss.aspx", "");
             
@@ -44,7 +45,7 @@ namespace simpleBlog
             while (reader.Read())
             {
                 data += "<item>\r\n";
-                data += "<title>" + reader["title"].ToString() + "</title>\r\n";
+                data += "<title>" + SecurityElement.Escape(reader["title"].ToString()) + "</title>\r\n";
                 data += "<link>" + domain_url+"/Article.aspx?id="+ reader["id"].ToString() + "</link>\r\n";
                 data += "<description><![CDATA["+ reader["text"].ToString() + "]]></description>\r\n";
                 data += "</item>\r\n";

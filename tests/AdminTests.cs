@@ -44,9 +44,10 @@ namespace SiteTests
         public void AddedPostOpensByItsAliasWithItsTags()
         {
             browser.Get("Admin/ArticlesAdd.aspx");
-            browser.Post(browser.Name("titleTextBox"), "", ("titleTextBox", "Čierny Kôň"));
-            Assert.Equal("cierny-kon", browser.Value("aliasTextBox"));
             Assert.Equal("Admin", browser.Value("authorBox"));
+            browser.Post(browser.Name("titleTextBox"), "", ("titleTextBox", "Čierny Kôň"), ("authorBox", "Peter"));
+            Assert.Equal("cierny-kon", browser.Value("aliasTextBox"));
+            Assert.Equal("Peter", browser.Value("authorBox"));
             browser.Post("", "", ("titleTextBox", "Čierny Kôň"), ("aliasTextBox", browser.Value("aliasTextBox")), ("authorBox", browser.Value("authorBox")),
                 ("categoryList", "1"), ("textTextBox", "<p>Koník v <b>texte</b></p>"), (Tag(browser.Html, "windows"), "on"), ("InsertButton", "x"));
             var id = Regex.Match(Text(browser.Get("Admin/Articles.aspx")), "<td>Čierny Kôň</td>.*?ArticlesAdd\\.aspx\\?id=(\\d+)", RegexOptions.Singleline).Groups[1].Value;
@@ -54,6 +55,7 @@ namespace SiteTests
             var article = browser.Get("article/cierny-kon.aspx");
             Assert.Contains("titleLabel\">Čierny Kôň<", article);
             Assert.Contains("<p>Koník v <b>texte</b></p>", article);
+            Assert.Contains("author=Peter\">Peter</a>", article);
             Assert.Matches("tagyLabel\">[^<]*</span>\\s*<a href=\"../Default.aspx\\?tag=1\">windows</a>\\s*</p>", article);
 
             browser.Get("Articles.aspx?id=" + id);
@@ -132,11 +134,12 @@ namespace SiteTests
             var highest = Regex.Matches(browser.Get("Admin/Pages.aspx"), "dir=up&amp;weight=(\\d+)").Max(m => int.Parse(m.Groups[1].Value));
             browser.Get("Admin/WebForm10.aspx");
             Assert.Equal((highest + 1).ToString(), browser.Value("weightTextBox"));
-            browser.Post(browser.Name("titleTextBox"), "", ("titleTextBox", "Časté otázky"));
+            browser.Post(browser.Name("titleTextBox"), "", ("titleTextBox", "Časté otázky"), ("weightTextBox", (highest + 2).ToString()));
             Assert.Equal("caste-otazky", browser.Value("aliasTextBox"));
+            Assert.Equal((highest + 2).ToString(), browser.Value("weightTextBox"));
             browser.Post("", "", ("titleTextBox", "Časté otázky"), ("aliasTextBox", browser.Value("aliasTextBox")), ("textTextBox", "Odpovede na otázky."),
                 ("weightTextBox", browser.Value("weightTextBox")), ("InsertButton", "x"));
-            Assert.Contains("weight=" + (highest + 1) + "&id=", Regex.Match(Text(browser.Html), "<td>Časté otázky</td>.*?</tr>", RegexOptions.Singleline).Value);
+            Assert.Contains("weight=" + (highest + 2) + "&id=", Regex.Match(Text(browser.Html), "<td>Časté otázky</td>.*?</tr>", RegexOptions.Singleline).Value);
             Assert.Contains("titleLabel\">Časté otázky<", browser.Get("page/caste-otazky.aspx"));
             Assert.Contains("Odpovede na otázky.", browser.Html);
             Assert.Contains("href=\"page/caste-otazky.aspx\"", browser.Get("Default.aspx"));
@@ -221,6 +224,10 @@ namespace SiteTests
         public void UnapprovedUserCannotSignIn()
         {
             AddUser("karol", "heslo123");
+            browser.Get("Admin/WebForm14.aspx?Id=karol");
+            // an e-mail the membership store refuses: the page stays to tell so
+            browser.Post("", "", ("EmailText", new string('k', 300) + "@example.com"), ("IsApprovedCheck", "on"), ("btn_Update", "x"));
+            Assert.EndsWith("/Admin/WebForm14.aspx", browser.Address.AbsolutePath);
             browser.Get("Admin/WebForm14.aspx?Id=karol");
             browser.Post("", "", ("EmailText", browser.Value("EmailText")), ("btn_Update", "x"));
             Assert.Matches("<td>karol</td><td>karol@example.com</td><td>\\s*<img [^>]*icon_padlock.gif\" alt=\"False\"", browser.Get("Admin/User.aspx"));

@@ -32,6 +32,10 @@ namespace SiteTests
             Assert.Contains("href=\"Default.aspx?author=Peter\">Peter</a>", html);
             Assert.Contains("<a href=\"Default.aspx?tag=1\">windows</a>, <a href=\"Default.aspx?tag=2\">tipy</a>", html);
             Assert.Contains("href=\"Default.aspx?page=1\"", html);
+            var open = Site.DatabaseConnections();
+            for (int i = 0; i < 20; i++)
+                browser.Get("Default.aspx");
+            Assert.InRange(Site.DatabaseConnections(), 0, open + 5);
         }
 
         [Fact]
@@ -90,10 +94,16 @@ namespace SiteTests
             var html = browser.Get("article/windows-na-cestach.aspx");
             browser.Post("", "", ("nameTextBox", "Eva"), ("textTextBox", "Zlý súčet"), ("captcha", "999"), ("InsertButton", ""));
             Assert.DoesNotContain("Zlý súčet", browser.Get("article/windows-na-cestach.aspx"));
-            browser.Post(browser.Name("InsertButton"), "", ("nameTextBox", "Eva"), ("emailTextBox", "eva@example.com"), ("textTextBox", "Pozri [url=example.org/tipy]tipy[/url]"), ("captcha", Sum(browser.Html)));
+            // a session that ran out before the post
+            var expired = new Browser { Html = browser.Html, Address = browser.Address };
+            expired.Post(browser.Name("InsertButton"), "", ("nameTextBox", "Eva"), ("textTextBox", "Bez relácie"), ("captcha", Sum(browser.Html)));
+            Assert.Contains("titleLabel\">Windows na cestách<", expired.Html);
+            browser.Post(browser.Name("InsertButton"), "", ("nameTextBox", "Eva"), ("emailTextBox", "eva@example.com"), ("textTextBox", "Pozri 100% [url=example.org/tipy]tipy[/url]"), ("captcha", Sum(browser.Html)));
             html = browser.Get("article/windows-na-cestach.aspx");
             Assert.Matches("1\\. <strong>Eva</strong>", html);
-            Assert.Contains("Pozri <a target=\"_blank\" href=\"http://example.org/tipy\">tipy</a>", html);
+            Assert.Contains("Pozri 100% <a target=\"_blank\" href=\"http://example.org/tipy\">tipy</a>", html);
+            Assert.DoesNotContain("Bez relácie", html);
+            Assert.Contains(">Pozri 100% tipy ... </a>", html);
         }
 
         [Fact]
@@ -101,11 +111,15 @@ namespace SiteTests
         {
             var html = browser.Get("article/bezpecne-hesla-v-praxi.aspx");
             Assert.DoesNotContain("delcom=", html);
-            browser.Login("Admin", "admin123");
-            var link = Regex.Match(browser.Get("article/bezpecne-hesla-v-praxi.aspx"), "href=\"([^\"]*delcom=(\\d+))\"");
+            var admin = new Browser();
+            admin.Login("Admin", "admin123");
+            var link = Regex.Match(admin.Get("article/bezpecne-hesla-v-praxi.aspx"), "href=\"([^\"]*delcom=(\\d+)[^\"]*)\"");
             Assert.True(link.Success);
-            browser.Get(new Uri(browser.Address, WebUtility.HtmlDecode(link.Groups[1].Value)).ToString());
-            Assert.DoesNotContain("delcom=" + link.Groups[2].Value + "\"", browser.Get("article/bezpecne-hesla-v-praxi.aspx"));
+            browser.Get("Article.aspx?delcom=" + link.Groups[2].Value);
+            admin.Get("Article.aspx?delcom=" + link.Groups[2].Value);
+            Assert.Contains("delcom=" + link.Groups[2].Value + "&", admin.Get("article/bezpecne-hesla-v-praxi.aspx"));
+            admin.Get(new Uri(admin.Address, WebUtility.HtmlDecode(link.Groups[1].Value)).ToString());
+            Assert.DoesNotContain("delcom=" + link.Groups[2].Value + "&", admin.Get("article/bezpecne-hesla-v-praxi.aspx"));
         }
 
         [Fact]
@@ -157,13 +171,16 @@ namespace SiteTests
         {
             var admin = new Browser();
             admin.Login("Admin", "admin123");
-            var link = Regex.Match(admin.Get("Forum.aspx?id=2"), "href=\"(/Forum.aspx\\?delcom=(\\d+))\"");
+            var link = Regex.Match(admin.Get("Forum.aspx?id=2"), "href=\"(/Forum.aspx\\?delcom=(\\d+)&amp;key=[^\"]+)\"");
             Assert.True(link.Success);
+            var post = "delcom=" + link.Groups[2].Value + "&";
             Assert.DoesNotContain("delcom=", browser.Get("Forum.aspx?id=2"));
-            browser.Get(link.Groups[1].Value);
-            Assert.Contains(link.Groups[1].Value, admin.Get("Forum.aspx?id=2"));
-            admin.Get(link.Groups[1].Value);
-            Assert.DoesNotContain(link.Groups[1].Value + "\"", admin.Get("Forum.aspx?id=2"));
+            browser.Get(WebUtility.HtmlDecode(link.Groups[1].Value));
+            // the address alone, as another site's page would load it
+            admin.Get("/Forum.aspx?delcom=" + link.Groups[2].Value);
+            Assert.Contains(post, admin.Get("Forum.aspx?id=2"));
+            admin.Get(WebUtility.HtmlDecode(link.Groups[1].Value));
+            Assert.DoesNotContain(post, admin.Get("Forum.aspx?id=2"));
         }
 
         [Fact]
@@ -174,6 +191,12 @@ namespace SiteTests
             browser.Get("WebForm8.aspx");
             browser.Post("", "", ("subjectTextBox", "Otázka"), ("emailTextBox", "eva@example.com"), ("textTextBox", "Dobrý deň"), ("captcha", "999"), ("ImageButton1.x", "1"));
             Assert.Contains("Nesprávny súčet", browser.Html);
+            var expired = new Browser { Html = browser.Html, Address = browser.Address };
+            expired.Post("", "", ("subjectTextBox", "Otázka"), ("emailTextBox", "eva@example.com"), ("textTextBox", "Dobrý deň"), ("captcha", Sum(browser.Html)), ("ImageButton1.x", "1"));
+            Assert.Contains("Nesprávny súčet", expired.Html);
+            browser.Post("", "", ("subjectTextBox", "Otázka"), ("emailTextBox", "eva.example.com"), ("textTextBox", "Dobrý deň"), ("captcha", Sum(browser.Html)), ("ImageButton1.x", "1"));
+            Assert.Contains("Nesprávny formát", browser.Html);
+            Assert.Equal(before, Directory.GetFiles(Site.MailFolder).Length);
             browser.Post("", "", ("subjectTextBox", "Otázka z testu"), ("emailTextBox", "eva@example.com"), ("textTextBox", "Dobrý deň"), ("captcha", Sum(browser.Html)), ("ImageButton1.x", "1"));
             Assert.Equal("", browser.Value("subjectTextBox"));
             var mail = Directory.GetFiles(Site.MailFolder).OrderBy(File.GetLastWriteTime).Last();
@@ -188,6 +211,10 @@ namespace SiteTests
             Assert.Equal(10, Regex.Matches(rss, "<item>").Count);
             Assert.Contains("<title>Aktualizácie ovládačov</title>", rss);
             Assert.DoesNotContain("Rozpracovaný", rss);
+            Assert.Contains("<title>Pracovný stôl &amp; pohodlie</title>", rss);
+            var feed = System.Xml.Linq.XDocument.Parse(browser.Get("rss.aspx?zdroj=a&b=c"));
+            Assert.Equal(Site.Url.TrimEnd('/'), feed.Descendants("link").First().Value);
+            Assert.All(feed.Descendants("link").Skip(1), link => Assert.StartsWith(Site.Url + "Article.aspx?id=", link.Value));
         }
 
         [Fact]

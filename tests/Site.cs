@@ -41,6 +41,12 @@ namespace SiteTests
                 File.Delete(file);
         }
 
+        // Connections open from the site to the database stand-in on 127.0.0.1:1433.
+        public static int DatabaseConnections()
+        {
+            return File.ReadLines("/proc/net/tcp").Count(line => line.Split(' ', StringSplitOptions.RemoveEmptyEntries) is var f && f[2] == "0100007F:0599" && f[3] == "01");
+        }
+
         static string FindRoot()
         {
             var dir = AppContext.BaseDirectory;

@@ -26,10 +26,10 @@ namespace simpleBlog.Admin
         private char[] patterns = {	' ', 'ľ', 'š', 'č', 'ť', 'ž', 'ý', 'á', 'í', 'é', 'ó', 'ú', 'ĺ', 'ŕ', 'ř', 'ô', 'ě', 'ä', 'ň', 'ď' };
         private char[] replacements = { '-', 'l', 's', 'c', 't', 'z', 'y', 'a', 'i', 'e', 'o', 'u', 'l', 'r', 'r', 'o', 'e', 'a', 'n', 'd' };
         /// <summary>
-        /// Whitelist of characters kept in an alias; anything not listed, such as 'q' or
-        /// punctuation, is dropped.
+        /// Whitelist of characters kept in an alias; anything not listed, such as punctuation,
+        /// is dropped.
         /// </summary>
-        private char[] abeceda = { 'a', '-', 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h', 'i', 'j', 'k', 'l', 'm', 'n', 'o', 'p', 'r', 's', 't', 'u', 'v', 'w', 'x', 'y', 'z',
+        private char[] abeceda = { 'a', '-', 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h', 'i', 'j', 'k', 'l', 'm', 'n', 'o', 'p', 'q', 'r', 's', 't', 'u', 'v', 'w', 'x', 'y', 'z',
                                   '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
 
         #endregion;
@@ -107,7 +107,7 @@ namespace simpleBlog.Admin
                 #endregion;                
             }
             #endregion;
-            else
+            else if (!IsPostBack)
             {
                 #region fill editor
                 TextBox author = FormView1.FindControl("authorBox") as TextBox;

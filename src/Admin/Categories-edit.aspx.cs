@@ -12,6 +12,7 @@ namespace simpleBlog.Admin
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            this.Page.Title = Resources.Default.AddCategory + " | " + Resources.Default.Title;
             if (Convert.ToInt32(Request.QueryString["id"]) > 0)
             {
                 FormView1.DefaultMode = FormViewMode.Edit;
@@ -19,8 +20,6 @@ namespace simpleBlog.Admin
                 // modifikuje sa select command datasource-kontrolu 
                 SqlDataSource1.SelectCommand = "SELECT * FROM categories WHERE id=" + Convert.ToInt32(Request.QueryString["id"]);
             }
-
-            this.Page.Title = Resources.Default.AddCategory + " | " + Resources.Default.Title;
         }
 
         // po naplneni formulara je user presmerovany na zoznam kategorii

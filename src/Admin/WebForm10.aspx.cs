@@ -15,7 +15,7 @@ namespace simpleBlog.Admin
         protected SqlDataSource SqlDataSource1;
         protected FormView FormView1;
 
-        private char[] abeceda = { 'a', '-', 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h', 'i', 'j', 'k', 'l', 'm', 'n', 'o', 'p', 'r', 's', 't', 'u', 'v', 'w', 'x', 'y', 'z', '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
+        private char[] abeceda = { 'a', '-', 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h', 'i', 'j', 'k', 'l', 'm', 'n', 'o', 'p', 'q', 'r', 's', 't', 'u', 'v', 'w', 'x', 'y', 'z', '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
         private char[] patterns = { ' ', 'ľ', 'š', 'č', 'ť', 'ž', 'ý', 'á', 'í', 'é', 'ó', 'ú', 'ĺ', 'ŕ', 'ř', 'ô', 'ě', 'ä', 'ň', 'ď' };
         private char[] replacements = { '-', 'l', 's', 'c', 't', 'z', 'y', 'a', 'i', 'e', 'o', 'u', 'l', 'r', 'r', 'o', 'e', 'a', 'n', 'd' };
 
@@ -29,7 +29,7 @@ namespace simpleBlog.Admin
                 this.Page.Title = Label1.Text = Resources.Default.EditPage;
                 SqlDataSource1.SelectCommand = "SELECT * FROM [pages] WHERE id=" + Convert.ToInt32(Request.QueryString["id"]);
             }
-            else
+            else if (!IsPostBack)
             {
                 SqlConnection MyConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["blogCS"].ConnectionString);
                 MyConnection.Open();

@@ -44,11 +44,9 @@ namespace simpleBlog.Admin
             catch (Exception o)
             {
                 Response.Write(o.Message);
+                return;
             }
-            finally
-            {
-                Response.Redirect("~/Admin/User.aspx");
-            }
+            Response.Redirect("~/Admin/User.aspx");
         }
     }
 }

@@ -54,6 +54,8 @@ namespace simpleBlog.Admin
 
                     stream = new MemoryStream();
                     thumb.Save(stream, ImageFormat.Jpeg);
+                    thumb.Dispose();
+                    image.Dispose();
                     byte[] data = new Byte[stream.Length];
                     stream.Position = 0;
                     stream.Read(data, 0, Convert.ToInt32(stream.Length));

@@ -28,7 +28,7 @@ namespace simpleBlog.Admin
             while (reader.Read())
             {
 
-                ss += "[\"" + reader["filename"].ToString() + "\", \"/getImage.aspx?ID=" + reader["idimg"].ToString() + "\"],";
+                ss += "[\"" + HttpUtility.JavaScriptStringEncode(reader["filename"].ToString()) + "\", \"/getImage.aspx?ID=" + reader["idimg"].ToString() + "\"],";
 
             }
             char[] charsToTrim = { ',' };

@@ -15,6 +15,7 @@ namespace notebook
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            Title = Resources.Default.AddTopic + " | " + Resources.Default.Title;
             if (Request.QueryString["id"] != null)
             {
                 FormView1.DefaultMode = FormViewMode.Edit;
@@ -22,8 +23,6 @@ namespace notebook
                 SqlDataSource1.SelectCommand = "SELECT * FROM [topic] WHERE id=" + Convert.ToInt32(Request.QueryString["id"]);
 
             }
-
-            Title = Resources.Default.AddTopic + " | " + Resources.Default.Title;
 
         }
 
