@@ -41,12 +41,10 @@ namespace simpleBlog
             }
             else
             {
-                MailMessage mail;
-
-                MailMessage msg = new MailMessage();
+                MailMessage mail = new MailMessage();
                 try
                 {
-                    msg.From = new MailAddress(emailTextBox.Text);
+                    mail.From = new MailAddress(emailTextBox.Text);
                 }
                 catch (FormatException)
                 {
@@ -54,7 +52,6 @@ namespace simpleBlog
                     return;
                 }
 
-                mail = msg;
                 mail.To.Add(new MailAddress(ConfigurationSettings.AppSettings["email"]));
 
                 // Napln predmet
