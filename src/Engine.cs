@@ -121,9 +121,7 @@ namespace simpleBlog
 
                     foreach (String mon in ht.Keys)
                     {
-                        String n = (String)mon;
-                        n = n.Trim();
-                        sorted.Add(Convert.ToInt32(n));
+                        sorted.Add(Convert.ToInt32(mon.Trim()));
                     }
 
                     sorted.Sort();
@@ -133,8 +131,7 @@ namespace simpleBlog
                     {
                         String mon = " "+mm.ToString();
                         ArrayList ar = ht[mon] as ArrayList;
-                            int im = Convert.ToInt32(mon.Trim());
-                            cal += "<li><img onclick=\"toggleUL(this,'ulM" + mc + "')\" src=\"/gfx/arrow_r.gif\" alt=\"Otvoriť\" />" + months_full[im - 1] + "<ul class=\"padded\" style=\"display:none;\" id=\"ulM" + mc + "\">";
+                            cal += "<li><img onclick=\"toggleUL(this,'ulM" + mc + "')\" src=\"/gfx/arrow_r.gif\" alt=\"Otvoriť\" />" + months_full[mm - 1] + "<ul class=\"padded\" style=\"display:none;\" id=\"ulM" + mc + "\">";
                             foreach (postItem item in ar)
                             {
                                 cal += "<li><a href=\"/article/" + item.alias + ".aspx\">" + item.title + "</a></li>\r\n";
@@ -370,12 +367,12 @@ namespace simpleBlog
             SqlDataReader linksReader = MyLCommand.ExecuteReader(CommandBehavior.Default);
             ArrayList al = new ArrayList();
             String linkCatId = "";
-            String linKCatTitle = "";
+            String linkCatTitle = "";
             while (linksReader.Read())
             {
                 linkCatId = linksReader["id"].ToString();
-                linKCatTitle = linksReader["title"].ToString();
-                System.Web.UI.Pair p = new System.Web.UI.Pair(linkCatId, linKCatTitle);
+                linkCatTitle = linksReader["title"].ToString();
+                System.Web.UI.Pair p = new System.Web.UI.Pair(linkCatId, linkCatTitle);
                 al.Add(p); //vlozime link kategoriu do kolekcie
             }
             linksReader.Close();
