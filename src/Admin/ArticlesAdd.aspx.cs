@@ -68,7 +68,7 @@ namespace simpleBlog.Admin
             this.Title = Resources.Default.AddPost + " | " + Resources.Default.Title;
             #endregion
 
-            #region pause while doing the actual edit, not a menial doing
+            #region EDIT mode
 
             // if this is "EDIT" mode formView than FILL the TEXTBOXES and other things
             if (System.Convert.ToInt32(Request.QueryString["id"]) > 0)
@@ -96,11 +96,11 @@ namespace simpleBlog.Admin
 
                 // CloseConnection closes the connection together with the reader.
                 SqlDataReader rdr = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-                String text = "";
+                String id = "";
                 while (rdr.Read())
                 {
-                    text = rdr["id_tag"].ToString();
-                    post_tags.Add(text,true);
+                    id = rdr["id_tag"].ToString();
+                    post_tags.Add(id,true);
                 }
                 rdr.Close();
                 myConnection.Close();
@@ -162,12 +162,12 @@ namespace simpleBlog.Admin
             for (int cnt = 0; cnt < patterns.Length; cnt++)
                 title = title.Replace(patterns[cnt], replacements[cnt]);
 
-            char[] numbers = title.ToCharArray();
+            char[] chars = title.ToCharArray();
 
-            for (int cnt = 0; cnt < numbers.Length; cnt++)
+            for (int cnt = 0; cnt < chars.Length; cnt++)
             {
-                if (Array.IndexOf(abeceda, (char)numbers[cnt]) > -1)
-                    URLstring = URLstring + numbers[cnt];
+                if (Array.IndexOf(abeceda, chars[cnt]) > -1)
+                    URLstring = URLstring + chars[cnt];
             }
             return URLstring;
         }
