@@ -34,10 +34,10 @@ namespace simpleBlog.Admin
                 SqlConnection MyConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["blogCS"].ConnectionString);
                 MyConnection.Open();
                 SqlCommand MyCommand = new SqlCommand("SELECT MAX(weight) FROM pages", MyConnection);
-                int maxWeigh = 0;
+                int maxWeight = 0;
                 try
                 {
-                    maxWeigh = Convert.ToInt32(MyCommand.ExecuteScalar().ToString());
+                    maxWeight = Convert.ToInt32(MyCommand.ExecuteScalar().ToString());
 
                 }
                 catch (Exception e1)
@@ -46,11 +46,11 @@ namespace simpleBlog.Admin
                 }
                 finally
                 {
-                    maxWeigh = maxWeigh + 1;
+                    maxWeight = maxWeight + 1;
                 }
                 MyConnection.Close();
                 TextBox WTB = FormView1.FindControl("weightTextBox") as TextBox;
-                WTB.Text = maxWeigh.ToString();
+                WTB.Text = maxWeight.ToString();
             
             }
 

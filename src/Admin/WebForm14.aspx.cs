@@ -18,11 +18,11 @@ namespace simpleBlog.Admin
 
                 if (!IsPostBack)
                 {
-                    string Index = Request.QueryString["Id"].ToString();
-                    MembershipUser User = myuser[Index];
-                    UsernameLabel.Text = User.UserName;
-                    EmailText.Text = User.Email;
-                    IsApprovedCheck.Checked = User.IsApproved;
+                    string userName = Request.QueryString["Id"].ToString();
+                    MembershipUser user = myuser[userName];
+                    UsernameLabel.Text = user.UserName;
+                    EmailText.Text = user.Email;
+                    IsApprovedCheck.Checked = user.IsApproved;
                 }
             }
             Title = Resources.Default.EditUser + " | " + Resources.Default.Title;
@@ -32,14 +32,14 @@ namespace simpleBlog.Admin
         {
             try
             {
-                string Index = Request.QueryString["Id"].ToString();
-                MembershipUser User = myuser[Index];
+                string userName = Request.QueryString["Id"].ToString();
+                MembershipUser user = myuser[userName];
 
-                User.Email = EmailText.Text;
+                user.Email = EmailText.Text;
 
 
-                User.IsApproved = IsApprovedCheck.Checked;
-                Membership.UpdateUser(User);
+                user.IsApproved = IsApprovedCheck.Checked;
+                Membership.UpdateUser(user);
             }
             catch (Exception o)
             {
