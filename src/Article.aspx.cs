@@ -91,21 +91,21 @@ namespace simpleBlog
                 }
                 try
                 {
-                    SqlDataReader q = comm.ExecuteReader(System.Data.CommandBehavior.SingleRow);
+                    SqlDataReader reader = comm.ExecuteReader(System.Data.CommandBehavior.SingleRow);
 
-                    string t = "";
+                    string inserted = "";
                     id = "";
-                    while (q.Read())
+                    while (reader.Read())
                     {
-                        this.Page.Title = titleLabel.Text = q["title"].ToString();
+                        this.Page.Title = titleLabel.Text = reader["title"].ToString();
                         this.Page.Title += " | " + Resources.Default.Title;
-                        textLabel.Text = q["text"].ToString();
-                        t = q["inserted"].ToString();
-                        id = q["id"].ToString();
-                        authorLink.Text = q["id_author"].ToString();
+                        textLabel.Text = reader["text"].ToString();
+                        inserted = reader["inserted"].ToString();
+                        id = reader["id"].ToString();
+                        authorLink.Text = reader["id_author"].ToString();
                     }
                     authorLink.NavigateUrl = "~/Default.aspx?author=" + HttpUtility.UrlEncode(authorLink.Text.Replace('á', 'a').Replace('Ž', 'Z').Replace('č', 'c').Replace('í', 'i'));
-                    dateLabel.Text = t.ToString();
+                    dateLabel.Text = inserted;
 
                     Parameter p = new Parameter();
                     p.Name = "id";
@@ -115,7 +115,7 @@ namespace simpleBlog
                     SqlDataSource2.SelectCommand = "SELECT * FROM [comments] WHERE ([id_post] = @id) ORDER BY [inserted]";
 
                     SqlCommand u = new SqlCommand("UPDATE posts SET [hits] = [hits] + 1 WHERE [id] = @id", con);
-                    q.Close();
+                    reader.Close();
 
                     SqlParameter p2 = new SqlParameter();
                     p2.ParameterName = "@id";
